@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public static GameManager Instance;
+    public static bool isFail;
+    public static bool isFailAd;
+    public bool IsStart;
+    public bool gameEnded;
+
+    private void Awake()
+    {
+        if (!Instance)
+        {
+            Instance = this;
+        }
+    }
+
+    public void OnClickStartGame()
+    {
+        UIManager.Instance.StartGame();
+    }
+}
