@@ -19,5 +19,20 @@ public class GameManager : MonoBehaviour
     public void OnClickStartGame()
     {
         UIManager.Instance.StartGame();
+        if (ChangeScene.isDiff)
+        {
+            UIManager.Instance.SetMaxValue(32);
+            UIManager.Instance.StartIE();
+        }
+    }
+
+    void Update()
+    {
+        if (UIManager.Instance.isFailTimer && !gameEnded)
+        {
+            gameEnded = true;
+            isFail = true;
+            UIManager.Instance.Lose();
+        }
     }
 }
