@@ -1,5 +1,5 @@
-// The start: the engine's part for one level scene. Unity loads a level from its scene file; here
-// the scene is built in code, flown one second a frame, and each line of input presses a button.
+// The start: the engine's part for one level scene, built in code as Unity would load it, flown
+// one second a frame; then each line of input presses a button.
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -21,7 +21,7 @@ public static class LevelScene
         var ui = Add<UIManager>();
         ui.frisbe = Add<Frisbee>();
         ui.lastTarget = Add<Transform>();
-        ui.lastTarget.position = new Vector3(40, 0, 0);
+        ui.lastTarget.position.x = 40;
         ui.title = Add<RectTransform>().gameObject;
         ui.tapToStartText = Add<TextMeshProUGUI>();
         ui.levelNum = Add<RectTransform>();
@@ -44,10 +44,9 @@ public static class LevelScene
         ui.ChallengeLevel = Add<RectTransform>().gameObject;
         ui.HintTxt = Add<Text>();
         ui.NewIamge = Add<RectTransform>().gameObject;
-        foreach (var hidden in new[] { ui.home, ui.videoLevel, ui.ChallengeLevel })
-        {
-            hidden.SetActive(false);
-        }
+        ui.home.SetActive(false);
+        ui.videoLevel.SetActive(false);
+        ui.ChallengeLevel.SetActive(false);
         Add<GameManager>();
         Add<UIAnimation>();
         Add<SoundManager>().bgMusic = Add<AudioSource>();

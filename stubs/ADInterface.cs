@@ -5,18 +5,12 @@ using UnityEngine;
 
 public enum ADType
 {
-    NativeEndAD,
-    SceneVideoAD,
-    RewardVideoAD
+    NativeEndAD, SceneVideoAD, RewardVideoAD
 }
 
 public enum ADSpot
 {
-    FailInformation,
-    Fail,
-    Nextlevel,
-    CompleteInformation,
-    Complete
+    FailInformation, Fail, Nextlevel, CompleteInformation, Complete
 }
 
 public class ADInterface

@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new();
 
         public bool activeSelf { get; private set; } = true;
         public Transform transform => GetComponent<Transform>() ?? AddComponent<Transform>();
@@ -73,16 +73,12 @@ namespace UnityEngine
     public static class Engine
     {
         internal const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        internal static readonly List<(MonoBehaviour owner, string name, IEnumerator routine)> coroutines = new List<(MonoBehaviour, string, IEnumerator)>();
-        static List<GameObject> scene = new List<GameObject>();
+        internal static readonly List<(MonoBehaviour owner, string name, IEnumerator routine)> coroutines = new();
+        static List<GameObject> scene = new();
 
         public static void Load(List<GameObject> objects)
         {
-            foreach (var gameObject in scene)
-            {
-                gameObject.destroyed = true;
-                gameObject.components.ForEach(c => c.destroyed = true);
-            }
+            scene.ForEach(o => o.components.ForEach(c => c.destroyed = true));
             coroutines.Clear();
             scene = objects;
             Send("Awake");
@@ -140,14 +136,7 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
-        public static float Distance(Vector3 a, Vector3 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
+        public static float Distance(Vector3 a, Vector3 b) => System.Numerics.Vector3.Distance(new(a.x, a.y, a.z), new(b.x, b.y, b.z));
     }
 
     public static class Debug
@@ -171,14 +160,13 @@ namespace UnityEngine
         public float alpha { get => value; set => this.value = Math.Clamp(value, 0, 1); }
     }
 
-    // Kept as key=value lines in a file of the working folder, so values last from run to run.
     public static class PlayerPrefs
     {
         const string FileName = "PlayerPrefs.txt";
 
         static Dictionary<string, string> Read() => File.Exists(FileName)
             ? File.ReadAllLines(FileName).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1])
-            : new Dictionary<string, string>();
+            : new();
 
         static void Write(string key, string value)
         {
@@ -234,7 +222,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             Debug.Log("LoadScene " + sceneName);
-            active = new Scene { buildIndex = -1, name = sceneName };
+            active = new Scene { name = sceneName };
         }
 
         public static Scene GetActiveScene() => active;
