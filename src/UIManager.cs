@@ -316,8 +316,9 @@ public class UIManager : MonoBehaviour
         // isDiff was set to true just above, so the first branch is always taken.
         if (ChangeScene.isDiff)
         {
-            // With no saved challenge progress the default is 1; the other loaders default to 0.
+            // With no saved challenge progress it starts at 1, saved for the other loaders.
             levelToLoad = PlayerPrefs.GetInt("DiffLevelProgress",1);
+            PlayerPrefs.SetInt("DiffLevelProgress", levelToLoad);
 
         }
         else

@@ -164,6 +164,8 @@ public class LevelTests
         Assert.True(ChangeScene.isDiff);
         Assert.False(ui.ChallengeLevel.activeSelf);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        ui.Retry();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         PlayerPrefs.SetInt("DiffLevelProgress", 9);
         ui.DiffLoadLevel();
         Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
