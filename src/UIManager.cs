@@ -125,9 +125,9 @@ public class UIManager : MonoBehaviour
         }
 
     }
-    public void ShowHome(bool isHow)
+    public void ShowHome(bool isShow)
     {
-        home.SetActive(isHow);
+        home.SetActive(isShow);
     }
 
     public void ShowHint(bool isShow)
